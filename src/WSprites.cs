@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class WSprites
+{
+	public Sprite[] pointsW;
+	public Sprite[] blueW;
+	public Sprite[] purpleW;
+	public Sprite[] pinkW;
+	public Sprite[] redW;
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class raceController : MonoBehaviour
+{
+	public string curplayers = string.Empty;
+	public string curspectators = string.Empty;
+	public bool racebegan;
+	public float racingtimemain;
+	private void Start()
+	{
+		if (Globals.isRace)
+		{
+			racingtimemain = 0f;
+			racebegan = true;
+		}
+	}
+	private void Update()
+	{
+		if (racebegan)
+		{
+			racingtimemain += Time.deltaTime;
+		}
+	}
+	public void RaceWinnerSet(string name, string time, int reward)
+	{
+		racebegan = false;
+		Globals.raceWName = name;
+		Globals.raceWTime = time;
+		Globals.receivePoints(reward);
+	}
+	// 1: a too-fast finish while the race ran, 0: before it began
+	public void CheaterInform(int code)
+	{
+		MonoBehaviour.print("Cheater: " + code);
+		FindObjectOfType<obmanka>().cheatInforming();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class tpHandler : MonoBehaviour
+{
+	public Transform dest_point;
+}
