@@ -330,11 +330,10 @@ public class BHopController : Photon.MonoBehaviour
 
 
 
-        // Saved settings override the tuning above. With no saved value, GetFloat returns 0, which
-        // would give zero sensitivity, FOV and tilt.
-        sensitivity = PlayerPrefs.GetFloat("sensitivity");
-        main_cam.fieldOfView = PlayerPrefs.GetFloat("fieldofview");
-        baseAngle = PlayerPrefs.GetFloat("cameratilt");
+        // Saved settings override the tuning above. With no saved value, the value in place stays.
+        sensitivity = PlayerPrefs.GetFloat("sensitivity", sensitivity);
+        main_cam.fieldOfView = PlayerPrefs.GetFloat("fieldofview", main_cam.fieldOfView);
+        baseAngle = PlayerPrefs.GetFloat("cameratilt", baseAngle);
         main_cam.transform.localRotation = Quaternion.Euler(baseAngle, 0, 0);
 
         resetGyro();
@@ -389,8 +388,8 @@ public class BHopController : Photon.MonoBehaviour
             rightBtn = false;
             isJumping = false;
             Globals.LastLevel = SceneManager.GetActiveScene().name;
-            sensitivity = PlayerPrefs.GetFloat("sensitivity");
-            main_cam.fieldOfView = PlayerPrefs.GetFloat("fieldofview");
+            sensitivity = PlayerPrefs.GetFloat("sensitivity", sensitivity);
+            main_cam.fieldOfView = PlayerPrefs.GetFloat("fieldofview", main_cam.fieldOfView);
             curr_invID = PlayerPrefs.GetInt("curr_invID");
             curr_invIDGloves = PlayerPrefs.GetInt("curr_invIDGloves");
 
@@ -537,10 +536,9 @@ public class BHopController : Photon.MonoBehaviour
 
             countFPS.SetActive(PlayerPrefs.GetInt("showFPS") == 1);
 
-            // Both branches leave footsteps off whatever the sound setting is.
             if (PlayerPrefs.GetInt("enableSound") == 1)
             {
-                playFootsteps = false;
+                playFootsteps = true;
             }
             else
             {
