@@ -345,7 +345,8 @@ public class BHopController : Photon.MonoBehaviour
         player = gameObject.GetComponent<CharacterController>();
         player2 = gameObject.GetComponent<Rigidbody>();
         secondsText = GameObject.Find("SecondsText").GetComponent<UnityEngine.UI.Text>();
-        speedText = GameObject.Find("SpeedText").GetComponent<UnityEngine.UI.Text>();
+        // Find sees only active objects, and a respawn finds SpeedText hidden when the speed display is off.
+        if (!speedText) speedText = GameObject.Find("SpeedText").GetComponent<UnityEngine.UI.Text>();
 
         if (photonView.isMine)
         {

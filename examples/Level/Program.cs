@@ -19,8 +19,8 @@ public static class Level
 
 	public static T Add<T>(GameObject parent, string name, bool active = true) where T : Component => Child(parent, name, active).AddComponent<T>();
 
-	// The objects of a level scene, with the local player playa_local; returns its controller.
-	public static BHopController Build(string scene, int buildIndex)
+	// The objects of a level scene, with the player playa_local (this client's unless another owner is given); returns its controller.
+	public static BHopController Build(string scene, int buildIndex, PhotonPlayer owner = null)
 	{
 		SceneManager.LoadScene(scene, buildIndex);
 		new GameObject("Globals").AddComponent<Globals>();
@@ -47,13 +47,13 @@ public static class Level
 		GameObject playa = new GameObject("playa_local");
 		playa.tag = "Player";
 		PhotonView view = playa.AddComponent<PhotonView>();
-		view.owner = PhotonNetwork.player;
+		view.owner = owner ?? PhotonNetwork.player;
 		view.viewID = 1001;
-		playa.AddComponent<CharacterController>();
-		playa.AddComponent<Rigidbody>();
 		playa.AddComponent<CapsuleCollider>();
 		RPCHandler rpc = playa.AddComponent<RPCHandler>();
 		BHopController c = playa.AddComponent<BHopController>();
+		c.player = playa.AddComponent<CharacterController>();
+		c.player2 = playa.AddComponent<Rigidbody>();
 		c.RPC_Handler = rpc;
 		c.main_cam = Add<Camera>(playa, "FirstPersonCharacter");
 		c.txt_nickname = Add<TextMesh>(playa, "nickname");
