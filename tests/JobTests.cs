@@ -115,7 +115,7 @@ public class JobTests : GameTest
 	}
 
 	// A roulette of the given case kind whose items all show the sprite drop, laid out along x under a centre line at x = 7.
-	protected static CaseScript Roulette(int kind, string drop)
+	internal static CaseScript Roulette(int kind, string drop)
 	{
 		GameObject shop = new GameObject("shop");
 		shopManager manager = shop.AddComponent<shopManager>();
@@ -381,7 +381,7 @@ public class JobTests : GameTest
 	}
 
 	// A spectator's object; spectator_local is the one of this client.
-	protected static BHopSpectator Spectator(string name, PhotonPlayer owner, int viewID)
+	internal static BHopSpectator Spectator(string name, PhotonPlayer owner, int viewID)
 	{
 		GameObject go = new GameObject(name);
 		PhotonView view = go.AddComponent<PhotonView>();

@@ -103,7 +103,7 @@ public static class Level
 
 	public static void Play(float seconds)
 	{
-		for (float t = 0f; t < seconds; t += FrameTime)
+		for (int frames = (int)Math.Round(seconds / FrameTime); frames > 0; frames--)
 		{
 			Engine.Frame(FrameTime);
 		}
