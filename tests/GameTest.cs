@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1f;
 		Input.touches = new Touch[0];
+		Input.gyro.attitude = Quaternion.identity;
 		PhotonNetwork.player = new PhotonPlayer("player");
 		PhotonNetwork.playerList = new[] { PhotonNetwork.player };
 		Social.Reset();

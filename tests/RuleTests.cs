@@ -187,6 +187,34 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void Swipe_TiltsTheCameraUpToNinetyDegreesAndOutwardSwipesRaiseTheSpeedrunTurnRate()
+	{
+		Globals.isSpeedrun = true;
+		PlayerPrefs.SetInt("useSwipe", 1);
+		BHopController c = Started();
+		Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(640f, 300f), deltaPosition = new Vector2(0f, 30f) } };
+		Engine.Frame(Level.FrameTime);
+		Assert.Equal(28f, c.main_cam.transform.localRotation.eulerAngles.x, 2);
+		Input.touches[0].deltaPosition = new Vector2(0f, -3000f);
+		Engine.Frame(Level.FrameTime);
+		Assert.Equal(90f, c.main_cam.transform.localRotation.eulerAngles.x, 0);
+		Input.touches[0] = new Touch { phase = TouchPhase.Moved, position = new Vector2(100f, 300f), deltaPosition = new Vector2(-100f, 0f) };
+		Engine.Frame(Level.FrameTime);
+		Assert.Equal(1.2f, c.rotQ, 3);
+	}
+
+	[Fact]
+	public void Gyro_TurnsTheCameraPitchAwayFromTheAttitudeAtTheStart()
+	{
+		PlayerPrefs.SetInt("useGyro", 1);
+		BHopController c = Started();
+		Input.gyro.attitude = Quaternion.Euler(-10f, 0f, 0f);
+		Engine.Frame(Level.FrameTime);
+		Assert.True(Input.gyro.enabled);
+		Assert.Equal(40f, c.main_cam.transform.localRotation.eulerAngles.x, 2);
+	}
+
+	[Fact]
 	public void Settings_FreshInstallKeepsTunedSensitivityFovAndTiltAndSoundPlaysFootsteps()
 	{
 		PlayerPrefs.SetInt("useButtons", 1);
