@@ -271,7 +271,7 @@ namespace UnityEngine
 		{
 			this.routine = routine;
 		}
-		internal bool Ready => !(routine.Current is WWW download) || download.isDone ? Time.timeAsDouble >= until : false;
+		internal bool Ready => (!(routine.Current is WWW download) || download.isDone) && Time.timeAsDouble >= until;
 		// Runs to the next yield; false once the routine has ended.
 		internal bool Step()
 		{
