@@ -5,9 +5,13 @@ public class ExcelParser : MonoBehaviour
 {
 	// comma-separated, the first line names the columns
 	public TextAsset sheet;
+	private string[] lines;
 	public string GetValueByKey(string key, int row)
 	{
-		string[] lines = sheet.text.Split('\n');
+		if (lines == null)
+		{
+			lines = sheet.text.Split('\n');
+		}
 		int column = Array.IndexOf(lines[0].Trim().Split(','), key);
 		return lines[row + 1].Trim().Split(',')[column];
 	}

@@ -33,8 +33,9 @@ public static class Level
 		GameObject tp = Child(root, "teleport");
 		tp.tag = "Teleport";
 		tp.AddComponent<CapsuleCollider>();
-		tp.AddComponent<tpHandler>().dest_point = Child(root, "teleportDestination").transform;
-		tp.GetComponent<tpHandler>().dest_point.position = new Vector3(0f, 0f, 100f);
+		Transform destination = Child(root, "teleportDestination").transform;
+		destination.position = new Vector3(0f, 0f, 100f);
+		tp.AddComponent<tpHandler>().dest_point = destination;
 		GameObject finish = Child(root, "finish");
 		finish.tag = "Finish";
 		finish.AddComponent<CapsuleCollider>();
@@ -58,11 +59,7 @@ public static class Level
 		c.main_cam = Add<Camera>(playa, "FirstPersonCharacter");
 		c.txt_nickname = Add<TextMesh>(playa, "nickname");
 		c._rankUI = Add<SpriteRenderer>(playa, "rank");
-		c.ranks_img = new Sprite[24];
-		for (int i = 0; i < c.ranks_img.Length; i++)
-		{
-			c.ranks_img[i] = new Sprite { name = "rank" + i };
-		}
+		c.ranks_img = Blanks<Sprite>("rank", 0, 24);
 		c.audio_source = playa.AddComponent<AudioSource>();
 		c.footsteps_def = new AudioClip { name = "footsteps_def" };
 		c.admob_manager = Add<AdMobManager>(root, "AdMobManager");
@@ -74,16 +71,8 @@ public static class Level
 		c.handsKarambit = Child(c.hands, "handsKarambit");
 		c.knife_vis = c.handsKnife.AddComponent<SkinnedMeshRenderer>();
 		c.knife_vis.materials = new Material[2];
-		c.knife_invset = new Material[30];
-		for (int i = 0; i < c.knife_invset.Length; i++)
-		{
-			c.knife_invset[i] = new Material { name = "skin" + (i + 1) };
-		}
-		c.gloves_invset = new Material[11];
-		for (int i = 0; i < c.gloves_invset.Length; i++)
-		{
-			c.gloves_invset[i] = new Material { name = "gloves" + (i + 1) };
-		}
+		c.knife_invset = Blanks<Material>("skin", 1, 30);
+		c.gloves_invset = Blanks<Material>("gloves", 1, 11);
 		c.countFPS = Child(hud, "FPS");
 		c.startText = Child(hud, "startText");
 		c.deadScreen = Child(hud, "deadScreen", false);
@@ -99,6 +88,17 @@ public static class Level
 		c.useButtons_panel = Child(hud, "buttons", false);
 		c.useJoystick_panel = Child(hud, "joystick", false);
 		return c;
+	}
+
+	// Blank placeholder art named prefix + first, prefix + (first + 1), ...
+	private static T[] Blanks<T>(string prefix, int first, int count) where T : UnityEngine.Object, new()
+	{
+		T[] blanks = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			blanks[i] = new T { name = prefix + (first + i) };
+		}
+		return blanks;
 	}
 
 	public static void Play(float seconds)
