@@ -25,7 +25,8 @@ public class RPCHandler : Photon.MonoBehaviour
 	}
 	public void TimeStart(float t)
 	{
-		sendToSpectators("RPC_TimeStart", t);
+		if (Globals.status_last == 1)
+			sendToSpectators("RPC_TimeStart", t);
 	}
 	public void TimeStop(float t)
 	{

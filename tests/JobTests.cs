@@ -399,8 +399,11 @@ public class JobTests : GameTest
 	[Fact]
 	public void Spectating_ConnectsToAPlayerAndShowsItsTimeSpeedAdsAndViewers()
 	{
-		Globals.isMP_SpectatorView = true;
-		BHopController host = Level.Build("bhop_first", 3, new PhotonPlayer("host"));
+		// one process plays the spectator host's client and the spectators' one
+		Globals.isMP_SpectatorView = Globals.isMP_SpectatorHost = true;
+		PlayerPrefs.SetInt("useJoystick", 1);
+		PhotonPlayer hostPlayer = new PhotonPlayer("host");
+		BHopController host = Level.Build("bhop_first", 3, hostPlayer);
 		GameObject canvas = new GameObject("viewCanvas");
 		Text viewers = Level.Add<Text>(canvas, "hostViewers");
 		Text list = Level.Add<Text>(canvas, "hostVList");
@@ -421,14 +424,24 @@ public class JobTests : GameTest
 		Assert.False(other.sp_Camera.enabled);
 		Assert.Equal("Spectators: 2", viewers.text);
 		Assert.Equal("anna\ncarl\n", list.text);
-		host.RPC_Handler.TimeStart(3f);
-		host.RPC_Handler.SyncSpeed(7.5f);
+		// the host's run: its joystick player stays on the ground, and every grounded frame sends its clock
+		PhotonNetwork.player = hostPlayer;
+		host.SStart();
+		Input.touches = new[] { new Touch() };
 		Level.Play(1f);
-		Assert.InRange(double.Parse(seconds.text.Replace(" s", string.Empty)), 3.9, 4.1);
-		Assert.Equal("Speed: 7.50", speed.text);
-		host.RPC_Handler.TimeStop(4.5f);
+		PhotonNetwork.player = anna;
+		Engine.Frame(0f);
+		Assert.InRange(double.Parse(seconds.text.Replace(" s", string.Empty)), Globals.Time - 0.03, Globals.Time);
+		Assert.Equal(host.speedText.text, speed.text);
+		// the finish on the ground stops the spectators' clock, and the grounded frames after it do not start it again
+		PhotonNetwork.player = hostPlayer;
+		Level.Hit(host, GameObject.Find("finish"));
+		Level.Play(0.5f);
+		// the spectators' client keeps its own time scale
+		PhotonNetwork.player = anna;
+		Time.timeScale = 1f;
 		string stopped = seconds.text;
-		Level.Play(1f);
+		Level.Play(0.5f);
 		Assert.Equal(stopped, seconds.text);
 		host.RPC_Handler.WantForShow();
 		Assert.Contains("Ad: interstitial shown", printed.ToString());
