@@ -290,16 +290,14 @@ public class BHopController : Photon.MonoBehaviour
 
 
         txt_nickname.text = photonView.owner.NickName;
-        // curplayers is a "~"-separated list. The local player is prepended with " (you)" and no
-        // separator, while remote players are appended with "~".
+        // curplayers is a "~"-separated list. The local player is prepended with " (you)", while
+        // remote players are appended.
         if (this.gameObject.name == "playa_local")
-            FindObjectOfType<raceController>().curplayers = txt_nickname.text + " (you)" + FindObjectOfType<raceController>().curplayers;
+            FindObjectOfType<raceController>().curplayers = txt_nickname.text + " (you)" + ((FindObjectOfType<raceController>().curplayers.Length > 0) ? "~" : "") + FindObjectOfType<raceController>().curplayers;
         else
             FindObjectOfType<raceController>().curplayers += ((FindObjectOfType<raceController>().curplayers.Length > 0) ? "~" : "") + txt_nickname.text;
-        // Removes this nickname from the spectator list. The "~" before it is only stripped when
-        // the name is not first, since IndexOf > 0. Because this is a substring match, a name
-        // contained in another name can remove the wrong text.
-        FindObjectOfType<raceController>().curspectators = FindObjectOfType<raceController>().curspectators.Replace(((FindObjectOfType<raceController>().curspectators.IndexOf(txt_nickname.text) > 0) ? "~" : "") + txt_nickname.text, "");
+        // Removes this nickname's entry from the spectator list.
+        FindObjectOfType<raceController>().curspectators = raceController.RemoveName(FindObjectOfType<raceController>().curspectators, txt_nickname.text);
 
 
 
@@ -1622,7 +1620,7 @@ public class BHopController : Photon.MonoBehaviour
         // Mirrors the removal in Start. It only runs while a raceController still exists, since
         // during scene teardown it may already be gone.
         if (FindObjectOfType<raceController>() != null)
-            FindObjectOfType<raceController>().curplayers = FindObjectOfType<raceController>().curplayers.Replace(((FindObjectOfType<raceController>().curplayers.IndexOf(txt_nickname.text) > 0) ? "~" : "") + txt_nickname.text, "");
+            FindObjectOfType<raceController>().curplayers = raceController.RemoveName(FindObjectOfType<raceController>().curplayers, txt_nickname.text + ((this.gameObject.name == "playa_local") ? " (you)" : ""));
 
     }
 

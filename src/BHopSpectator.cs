@@ -48,13 +48,13 @@ public class BHopSpectator : Photon.MonoBehaviour
 		spectatenick = photonView.owner.NickName;
 		if (gameObject.name == "spectator_local")
 		{
-			FindObjectOfType<raceController>().curspectators = spectatenick + FindObjectOfType<raceController>().curspectators;
+			FindObjectOfType<raceController>().curspectators = string.Concat(spectatenick, (FindObjectOfType<raceController>().curspectators.Length <= 0) ? string.Empty : "~", FindObjectOfType<raceController>().curspectators);
 		}
 		else
 		{
 			FindObjectOfType<raceController>().curspectators = string.Concat(FindObjectOfType<raceController>().curspectators, (FindObjectOfType<raceController>().curspectators.Length <= 0) ? string.Empty : "~", spectatenick);
 		}
-		FindObjectOfType<raceController>().curplayers = FindObjectOfType<raceController>().curplayers.Replace(((FindObjectOfType<raceController>().curplayers.IndexOf(spectatenick) <= 0) ? string.Empty : "~") + spectatenick, string.Empty);
+		FindObjectOfType<raceController>().curplayers = raceController.RemoveName(FindObjectOfType<raceController>().curplayers, spectatenick);
 		if (photonView.isMine)
 		{
 			sp_Camera.enabled = true;
@@ -144,7 +144,7 @@ public class BHopSpectator : Photon.MonoBehaviour
 	{
 		if (FindObjectOfType<raceController>() != null)
 		{
-			FindObjectOfType<raceController>().curspectators = FindObjectOfType<raceController>().curspectators.Replace(((FindObjectOfType<raceController>().curspectators.IndexOf(spectatenick) <= 0) ? string.Empty : "~") + spectatenick, string.Empty);
+			FindObjectOfType<raceController>().curspectators = raceController.RemoveName(FindObjectOfType<raceController>().curspectators, spectatenick);
 		}
 	}
 	[PunRPC]

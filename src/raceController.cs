@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class raceController : MonoBehaviour
@@ -5,6 +6,13 @@ public class raceController : MonoBehaviour
 	public string curplayers = string.Empty;
 	public string curspectators = string.Empty;
 	public bool racebegan;
+	// The "~"-separated list without the first entry equal to name, and without one separator.
+	public static string RemoveName(string list, string name)
+	{
+		List<string> entries = new List<string>(list.Split('~'));
+		entries.Remove(name);
+		return string.Join("~", entries);
+	}
 	public float racingtimemain;
 	private void Start()
 	{

@@ -245,18 +245,24 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void Lists_RemovingANameDropsTheSeparatorBeforeItUnlessItIsFirst()
+	public void Lists_ALocalEntryComesFirstAndANameLeavingTakesOnlyItsOwnEntry()
 	{
 		Globals.isMP_SpectatorView = true;
-		raceController race = new GameObject("race").AddComponent<raceController>();
-		BHopSpectator anna = JobTests.Spectator("anna", new PhotonPlayer("anna"), 1);
-		BHopSpectator boris = JobTests.Spectator("boris", new PhotonPlayer("boris"), 2);
-		JobTests.Spectator("carl", new PhotonPlayer("carl"), 3);
+		BHopController player = Level.Build("bhop_first", 3);
+		raceController race = Object.FindObjectOfType<raceController>();
+		race.curplayers = "mila";
+		JobTests.Spectator("anna", new PhotonPlayer("anna"), 1);
+		BHopSpectator dan = JobTests.Spectator("dan", new PhotonPlayer("dan"), 2);
+		JobTests.Spectator("danil", new PhotonPlayer("danil"), 3);
+		BHopSpectator vasya = JobTests.Spectator("spectator_local", new PhotonPlayer("vasya"), 4);
 		Engine.Frame(Level.FrameTime);
-		Assert.Equal("anna~boris~carl", race.curspectators);
-		Object.Destroy(boris.gameObject);
-		Assert.Equal("anna~carl", race.curspectators);
-		Object.Destroy(anna.gameObject);
-		Assert.Equal("~carl", race.curspectators);
+		Assert.Equal("player (you)~mila", race.curplayers);
+		Assert.Equal("vasya~anna~dan~danil", race.curspectators);
+		Object.Destroy(dan.gameObject);
+		Assert.Equal("vasya~anna~danil", race.curspectators);
+		Object.Destroy(vasya.gameObject);
+		Assert.Equal("anna~danil", race.curspectators);
+		Object.Destroy(player.gameObject);
+		Assert.Equal("mila", race.curplayers);
 	}
 }
