@@ -242,6 +242,7 @@ public class JobTests : GameTest
 		Engine.Frame(Level.FrameTime);
 		Engine.Frame(Level.FrameTime);
 		Assert.False(Globals.Dead);
+		Assert.False(c.deadScreen.activeSelf);
 		Assert.True(c.startText.activeSelf);
 	}
 

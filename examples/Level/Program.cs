@@ -1,5 +1,6 @@
 // Does Unity's part for one level: builds the scene's objects as the scene file would hold them, then plays its frames.
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -81,6 +82,7 @@ public static class Level
 		c.blackScreen = Child(hud, "blackScreen", false);
 		c.respButton = Add<Button>(c.deadScreen, "respawn");
 		c.respButton.onClick.AddListener(c.SStart);
+		c.respButton.onClick.AddListener(() => c.deadScreen.SetActive(false));
 		c.yourtimeUI = Add<Text>(c.finishScreen, "yourTime");
 		c.besttimeUI = Add<Text>(c.finishScreen, "bestTime");
 		c.rewardUI = Add<Text>(c.finishScreen, "reward");
@@ -115,6 +117,13 @@ public static class Level
 		player.SendMessage("OnControllerColliderHit", new ControllerColliderHit { transform = other.transform, collider = other.GetComponent<Collider>(), normal = Vector3.up });
 	}
 
+	// The hit inside the next frame, during the player's own move: after FixedUpdate and before the timer of LateUpdate.
+	private static IEnumerator HitInNextFrame(BHopController player, GameObject other)
+	{
+		yield return null;
+		Hit(player, other);
+	}
+
 	private static void Main()
 	{
 		// the settings screen: strafe buttons, speed display and sound on
@@ -143,7 +152,7 @@ public static class Level
 			}
 			if (frame == 200)
 			{
-				Hit(player, GameObject.Find("teleport"));
+				player.StartCoroutine(HitInNextFrame(player, GameObject.Find("teleport")));
 			}
 			Engine.Frame(FrameTime);
 			if (Time.time >= second + 1f)
@@ -152,7 +161,8 @@ public static class Level
 				Console.WriteLine(player.secondsText.text + " | " + player.speedText.text + " | position " + player.transform.position);
 			}
 		}
-		Hit(player, GameObject.Find("finish"));
+		player.StartCoroutine(HitInNextFrame(player, GameObject.Find("finish")));
+		Engine.Frame(FrameTime);
 		Console.WriteLine("Finish: your time " + player.yourtimeUI.text + ", best time " + player.besttimeUI.text + ", " + player.rewardUI.text);
 		Console.WriteLine("Profile: " + Globals.points + " BP");
 	}
