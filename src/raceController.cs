@@ -6,6 +6,7 @@ public class raceController : MonoBehaviour
 	public string curplayers = string.Empty;
 	public string curspectators = string.Empty;
 	public bool racebegan;
+	public float racingtimemain;
 	// The "~"-separated list without the first entry equal to name, and without one separator.
 	public static string RemoveName(string list, string name)
 	{
@@ -13,7 +14,6 @@ public class raceController : MonoBehaviour
 		entries.Remove(name);
 		return string.Join("~", entries);
 	}
-	public float racingtimemain;
 	private void Start()
 	{
 		if (Globals.isRace)
