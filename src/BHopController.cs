@@ -627,11 +627,8 @@ public class BHopController : Photon.MonoBehaviour
 
 
 
-            // wrupdate runs on a separate thread. It sets wrUI.text directly and from the
-            // LoadScores callback, so whether that works depends on which thread the plugin and
-            // Unity run those calls on.
-            System.Threading.Thread th = new System.Threading.Thread(wrupdate);
-            th.Start();
+            // wrupdate sets wrUI.text, so it runs here on Unity's main thread.
+            wrupdate();
 
         }
 
@@ -2073,7 +2070,7 @@ public class BHopController : Photon.MonoBehaviour
                 break;
 
             default:
-                map = "LEADERBOARD_ID_SPEED_TUNDRA_BHOP";
+                map = "LEADERBOARD_ID_TUNDRA_BHOP";
                 break;
         }
         return map;

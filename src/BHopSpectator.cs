@@ -113,7 +113,7 @@ public class BHopSpectator : Photon.MonoBehaviour
 	}
 	private void LateUpdate()
 	{
-		if (isFpv)
+		if (isFpv && target_cam)
 		{
 			sp_Camera.transform.position = target_cam.position;
 			sp_Camera.transform.rotation = target_cam.rotation;
@@ -142,6 +142,7 @@ public class BHopSpectator : Photon.MonoBehaviour
 	}
 	private void OnDestroy()
 	{
+		Destroy();
 		if (FindObjectOfType<raceController>() != null)
 		{
 			FindObjectOfType<raceController>().curspectators = raceController.RemoveName(FindObjectOfType<raceController>().curspectators, spectatenick);

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -54,14 +52,5 @@ public abstract class GameTest : IDisposable
 		go.tag = tag;
 		go.AddComponent<CapsuleCollider>();
 		return go;
-	}
-
-	protected static void WaitFor(Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done() && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(10);
-		}
 	}
 }

@@ -323,14 +323,12 @@ public class JobTests : GameTest
 	public void Leaderboards_ShowTheMapsWorldRecordWhenSignedInAndOpenTheBoard()
 	{
 		BHopController c = Started();
-		WaitFor(() => c.wrUI.text != string.Empty);
 		Assert.Equal("WR: -.--", c.wrUI.text);
 		Social.localUser.Authenticate(ok => { });
 		Social.ReportScore(7000, "LEADERBOARD_ID_BHOP_FIRST", ok => { });
 		Social.ReportScore(6500, "LEADERBOARD_ID_BHOP_FIRST", ok => { });
 		c.wrUI.text = string.Empty;
 		c.SStart();
-		WaitFor(() => c.wrUI.text != string.Empty);
 		Assert.Equal("WR: 6.50", c.wrUI.text);
 		c.openRecords();
 		Assert.Contains("Leaderboard: LEADERBOARD_ID_BHOP_FIRST", printed.ToString());
@@ -458,5 +456,12 @@ public class JobTests : GameTest
 		PhotonNetwork.player = carl;
 		SceneManager.LoadScene("menu", 1);
 		Assert.Empty(host.RPC_Handler.spectators_nick);
+		// a spectator that finds no player can still switch to first person
+		new GameObject("raceController").AddComponent<raceController>();
+		BHopSpectator alone = Spectator("spectator_local", carl, 2003);
+		Engine.Frame(Level.FrameTime);
+		alone.changeView();
+		Engine.Frame(Level.FrameTime);
+		Assert.Null(alone.target);
 	}
 }

@@ -97,7 +97,7 @@ public class RuleTests : GameTest
 	[InlineData("bhop_cave", true, "LEADERBOARD_ID_SPEED_BHOP_CAVE")]
 	[InlineData("bhop_eazy", false, "")]
 	[InlineData("bhop_eazy", true, "")]
-	[InlineData("my_new_map", false, "LEADERBOARD_ID_SPEED_TUNDRA_BHOP")]
+	[InlineData("my_new_map", false, "LEADERBOARD_ID_TUNDRA_BHOP")]
 	[InlineData("my_new_map", true, "LEADERBOARD_ID_SPEED_TUNDRA_BHOP")]
 	public void MapId_ComesFromTheSceneNameAndMode(string scene, bool speedrun, string board)
 	{

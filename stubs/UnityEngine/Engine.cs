@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		internal static System.Threading.Thread mainThread;
 
 		// Runs one frame: Start once, then FixedUpdate, Update, the coroutines and LateUpdate of every live behaviour.
 		public static void Frame(float seconds)

@@ -14,9 +14,10 @@ namespace UnityEngine.SceneManagement
 		private static Scene active = new Scene { name = string.Empty };
 		public static event Action<Scene, Scene> activeSceneChanged;
 		public static Scene GetActiveScene() => active;
-		// Makes the named scene active and tells the listeners, then destroys the old scene's objects.
+		// On the main thread: makes the named scene active and tells the listeners, then destroys the old scene's objects.
 		public static void LoadScene(string sceneName, int buildIndex)
 		{
+			Engine.mainThread = System.Threading.Thread.CurrentThread;
 			Scene old = active;
 			active = new Scene { name = sceneName, buildIndex = buildIndex };
 			activeSceneChanged?.Invoke(old, active);

@@ -23,7 +23,13 @@ namespace UnityEngine.UI
 {
 	public class Text : MonoBehaviour
 	{
-		public string text = string.Empty;
+		private string shown = string.Empty;
+		// Like Unity's, set on the main thread only.
+		public string text
+		{
+			get => shown;
+			set => shown = System.Threading.Thread.CurrentThread == Engine.mainThread ? value : throw new System.InvalidOperationException("set_text can only be called from the main thread.");
+		}
 	}
 
 	public class Image : MonoBehaviour
