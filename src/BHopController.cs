@@ -278,7 +278,7 @@ public class BHopController : Photon.MonoBehaviour
             Time.timeScale = 0.0000001f;
             if (GameObject.Find("CanvasChat") != null && PlayerPrefs.GetInt("enableChat") == 1)
             {
-                this.chatManager = GameObject.Find("CanvasChat").GetComponent(typeof(ChatNewGui)) as ChatNewGui;
+                this.chatManager = GameObject.Find("CanvasChat").GetComponent<ChatNewGui>();
             }
 
         }
@@ -656,7 +656,7 @@ public class BHopController : Photon.MonoBehaviour
                                            // Asks only for the single top score. An empty result
                                            // leaves the previous WR text untouched.
                                            if (data.Scores.Length != 0)
-                                               wrUI.text = "WR: " + (((float)data.Scores[0].value) / 1000f).ToString("F");
+                                               wrUI.text = "WR: " + (data.Scores[0].value / 1000f).ToString("F");
 
                                        });
         }
@@ -678,7 +678,7 @@ public class BHopController : Photon.MonoBehaviour
 
             // This handler divides by 100, while wrupdate divides by 1000. Any change to the score
             // unit must keep the report and display sides consistent.
-            float wr = ((float)highScoresBoard.scores[0].value) / 100f;
+            float wr = highScoresBoard.scores[0].value / 100f;
             wrUI.text = "WR: " + wr.ToString("F");
             print("Score: " + wr);
         }
@@ -1118,10 +1118,10 @@ public class BHopController : Photon.MonoBehaviour
 
             if (hit.collider.CompareTag("Teleport"))
             {
-                tpHandler parser = hit.collider.gameObject.GetComponent(typeof(tpHandler)) as tpHandler;
+                tpHandler teleport = hit.collider.gameObject.GetComponent<tpHandler>();
                 isTeleport = true;
-                tpPos = parser.dest_point.position;
-                tpRot = parser.dest_point.rotation;
+                tpPos = teleport.dest_point.position;
+                tpRot = teleport.dest_point.rotation;
             }
             // In normal mode, any controller hit, including walls, resets speed. In speedrun mode,
             // only steep hits (normal.y < 0.25) cut speed, and only once per ground touch.
@@ -1892,7 +1892,7 @@ public class BHopController : Photon.MonoBehaviour
         {
             // A hit lifts the owner by 1 unit on their own client and flashes the splash overlay
             // for one second.
-            transform.Translate(new Vector3(0, 1, 0));
+            transform.Translate(Vector3.up);
             print("take it");
             StartCoroutine(hitSplash());
         }
@@ -2036,19 +2036,19 @@ public class BHopController : Photon.MonoBehaviour
                 map = "LEADERBOARD_ID_BHOP_MOLWIZ";
                 break;
             case "bhop_pedreiro":
-                map = map = "LEADERBOARD_ID_BHOP_PEDREIRO";
+                map = "LEADERBOARD_ID_BHOP_PEDREIRO";
                 break;
             case "bhop_platinum":
-                map = map = "LEADERBOARD_ID_BHOP_PLATINUM";
+                map = "LEADERBOARD_ID_BHOP_PLATINUM";
                 break;
             case "bhop_poolday":
-                map = map = "LEADERBOARD_ID_BHOP_POOLDAY";
+                map = "LEADERBOARD_ID_BHOP_POOLDAY";
                 break;
             case "bhop_sand":
-                map = map = "LEADERBOARD_ID_BHOP_SAND";
+                map = "LEADERBOARD_ID_BHOP_SAND";
                 break;
             case "bhop_tatueugen":
-                map = map = "LEADERBOARD_ID_BHOP_TATUEUGEN";
+                map = "LEADERBOARD_ID_BHOP_TATUEUGEN";
                 break;
             case "bhop_training":
                 map = "LEADERBOARD_ID_BHOP_TRAINING";
@@ -2213,19 +2213,19 @@ public class BHopController : Photon.MonoBehaviour
                 map = "LEADERBOARD_ID_SPEED_BHOP_MOLWIZ";
                 break;
             case "bhop_pedreiro":
-                map = map = "LEADERBOARD_ID_SPEED_BHOP_PEDREIRO";
+                map = "LEADERBOARD_ID_SPEED_BHOP_PEDREIRO";
                 break;
             case "bhop_platinum":
-                map = map = "LEADERBOARD_ID_SPEED_BHOP_PLATINUM";
+                map = "LEADERBOARD_ID_SPEED_BHOP_PLATINUM";
                 break;
             case "bhop_poolday":
-                map = map = "LEADERBOARD_ID_SPEED_BHOP_POOLDAY";
+                map = "LEADERBOARD_ID_SPEED_BHOP_POOLDAY";
                 break;
             case "bhop_sand":
-                map = map = "LEADERBOARD_ID_SPEED_BHOP_SAND";
+                map = "LEADERBOARD_ID_SPEED_BHOP_SAND";
                 break;
             case "bhop_tatueugen":
-                map = map = "LEADERBOARD_ID_SPEED_BHOP_TATUEUGEN";
+                map = "LEADERBOARD_ID_SPEED_BHOP_TATUEUGEN";
                 break;
             case "bhop_training":
                 map = "LEADERBOARD_ID_SPEED_BHOP_TRAINING";

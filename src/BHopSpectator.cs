@@ -68,12 +68,12 @@ public class BHopSpectator : Photon.MonoBehaviour
 		}
 		if (GameObject.Find("viewCanvas/SecondsText"))
 		{
-			secondsText = GameObject.Find("viewCanvas/SecondsText").GetComponent(typeof(Text)) as Text;
+			secondsText = GameObject.Find("viewCanvas/SecondsText").GetComponent<Text>();
 			secondsText.text = "0.00 s";
 		}
 		if (GameObject.Find("viewCanvas/SpeedText"))
 		{
-			speedText = GameObject.Find("viewCanvas/SpeedText").GetComponent(typeof(Text)) as Text;
+			speedText = GameObject.Find("viewCanvas/SpeedText").GetComponent<Text>();
 			speedText.text = "Speed: 0.00";
 		}
 	}
@@ -100,7 +100,7 @@ public class BHopSpectator : Photon.MonoBehaviour
 				target_cam = target.Find("FirstPersonCharacter").transform;
 				spectator_Camera.target = target;
 				sendConnect(target.GetComponent<PhotonView>().owner);
-				MonoBehaviour.print(target.GetComponent<PhotonView>().owner.NickName);
+				print(target.GetComponent<PhotonView>().owner.NickName);
 			}
 		}
 	}
@@ -188,13 +188,12 @@ public class BHopSpectator : Photon.MonoBehaviour
 		if (Globals.isMP_SpectatorView && photonView.isMine && !Globals.isRace)
 		{
 			host_View.text = "Spectators: " + pcount;
-			string text = string.Empty;
-			string[] array = pllist;
-			foreach (string text2 in array)
+			string list = string.Empty;
+			foreach (string nick in pllist)
 			{
-				text = text + text2 + "\n";
+				list = list + nick + "\n";
 			}
-			host_List.text = text;
+			host_List.text = list;
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class CaseScript : MonoBehaviour
 		{
 			scrollSpeed = Mathf.MoveTowards(scrollSpeed, 0f, velocity * Time.deltaTime);
 			RaycastHit2D raycastHit2D = Physics2D.Raycast(center_line.transform.position, Vector2.zero);
-			if ((bool)raycastHit2D.collider)
+			if (raycastHit2D.collider)
 			{
 				if (scrollSpeed == 0f && !wasPlayedDrop)
 				{
@@ -63,7 +63,7 @@ public class CaseScript : MonoBehaviour
 					openCase_btn.interactable = true;
 					openCase = false;
 					shop_manager.Start();
-					Object.Destroy(base.gameObject);
+					Destroy(gameObject);
 				}
 				else if (!wasPlayed)
 				{
@@ -77,14 +77,14 @@ public class CaseScript : MonoBehaviour
 			}
 			else if (scrollSpeed == 0f)
 			{
-				scrollSpeed = Mathf.MoveTowards(scrollSpeed, -10f, (float)Screen.width * velocity * Time.deltaTime);
+				scrollSpeed = Mathf.MoveTowards(scrollSpeed, -10f, Screen.width * velocity * Time.deltaTime);
 			}
 		}
 	}
 	public void caseBttn()
 	{
 		openCase = true;
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		velocity = Random.Range(500, 1000);
 	}
 	private void simulateCases()
@@ -118,9 +118,9 @@ public class CaseScript : MonoBehaviour
 				num2 = 4;
 				prefabsImages[4].sprite = ws[currentCase].redW[Random.Range(0, ws[currentCase].redW.Length)];
 			}
-			GameObject item = Object.Instantiate(prefabs[num2], new Vector2(0f, 0f), Quaternion.identity);
+			GameObject item = Instantiate(prefabs[num2], Vector2.zero, Quaternion.identity);
 			item.transform.SetParent(sp.transform);
-			item.transform.localScale = new Vector2(1f, 1f);
+			item.transform.localScale = Vector2.one;
 			item.name += i;
 		}
 	}

@@ -75,16 +75,16 @@ public class Globals : MonoBehaviour
 		{
 			AutoR = false;
 		}
-		points = (ObscuredInt)PlayerPrefs.GetInt("bpoints");
-		CasesI_count = (ObscuredInt)PlayerPrefs.GetInt("CasesI_count");
-		CasesII_count = (ObscuredInt)PlayerPrefs.GetInt("CasesII_count");
-		CasesIII_count = (ObscuredInt)PlayerPrefs.GetInt("CasesIII_count");
-		CasesIV_count = (ObscuredInt)PlayerPrefs.GetInt("CasesIV_count");
+		points = PlayerPrefs.GetInt("bpoints");
+		CasesI_count = PlayerPrefs.GetInt("CasesI_count");
+		CasesII_count = PlayerPrefs.GetInt("CasesII_count");
+		CasesIII_count = PlayerPrefs.GetInt("CasesIII_count");
+		CasesIV_count = PlayerPrefs.GetInt("CasesIV_count");
 		PlayerPrefs.Save();
 	}
 	public static void receivePoints(int summ)
 	{
-		MonoBehaviour.print("BP: " + summ);
+		print("BP: " + summ);
 		points += summ;
 		PlayerPrefs.SetInt("bpoints", points);
 		PlayerPrefs.Save();

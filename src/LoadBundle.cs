@@ -29,7 +29,7 @@ public class LoadBundle : MonoBehaviour
 		{
 			yield return null;
 		}
-		WWW download = WWW.LoadFromCacheOrDownload(url, 2147483647);
+		WWW download = WWW.LoadFromCacheOrDownload(url, int.MaxValue);
 		yield return download;
 		AssetBundle assetBundle = download.assetBundle;
 		for (int i = 0; i < queue_owners[0].Count; i++)

@@ -4,10 +4,10 @@ public class fistmerightround : MonoBehaviour
 {
 	private void Update()
 	{
-		base.transform.Rotate(0f, 0f, -150f * Time.deltaTime);
+		transform.Rotate(0f, 0f, -150f * Time.deltaTime);
 	}
 	public void ResetRotatiom()
 	{
-		GetComponent<RectTransform>().eulerAngles = new Vector3(0f, 0f, 0f);
+		GetComponent<RectTransform>().eulerAngles = Vector3.zero;
 	}
 }

@@ -9,20 +9,19 @@ public class mapsearchHandler : MonoBehaviour
 	}
 	public void updateSearch(string mapName)
 	{
-		GameObject[] array = maps_panel;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject map in maps_panel)
 		{
 			if (mapName == string.Empty)
 			{
-				gameObject.SetActive(true);
+				map.SetActive(true);
 			}
-			else if (gameObject.name.Contains(mapName))
+			else if (map.name.Contains(mapName))
 			{
-				gameObject.SetActive(true);
+				map.SetActive(true);
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				map.SetActive(false);
 			}
 		}
 	}

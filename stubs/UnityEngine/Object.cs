@@ -101,7 +101,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 		public T GetComponentInChildren<T>()
 		{
 			if (!activeInHierarchy)
@@ -235,7 +234,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public bool CompareTag(string value) => gameObject.CompareTag(value);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 	}
