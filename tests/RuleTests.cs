@@ -4,7 +4,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the features rest on.
 public class RuleTests : GameTest
 {
 	[Theory]
@@ -238,7 +238,7 @@ public class RuleTests : GameTest
 	[InlineData(3, "awp_mlg", "inv_30", 1)]
 	public void Case_EachKindMapsItsDropToPointsOrTheRightInventoryId(int kind, string drop, string key, int value)
 	{
-		CaseScript roulette = JobTests.Roulette(kind, drop);
+		CaseScript roulette = FeatureTests.Roulette(kind, drop);
 		roulette.caseBttn();
 		Level.Play(0.2f);
 		Assert.Equal(value, PlayerPrefs.GetInt(key));
@@ -251,10 +251,10 @@ public class RuleTests : GameTest
 		BHopController player = Level.Build("bhop_first", 3);
 		raceController race = Object.FindObjectOfType<raceController>();
 		race.curplayers = "mila";
-		JobTests.Spectator("anna", new PhotonPlayer("anna"), 1);
-		BHopSpectator dan = JobTests.Spectator("dan", new PhotonPlayer("dan"), 2);
-		JobTests.Spectator("danil", new PhotonPlayer("danil"), 3);
-		BHopSpectator vasya = JobTests.Spectator("spectator_local", new PhotonPlayer("vasya"), 4);
+		FeatureTests.Spectator("anna", new PhotonPlayer("anna"), 1);
+		BHopSpectator dan = FeatureTests.Spectator("dan", new PhotonPlayer("dan"), 2);
+		FeatureTests.Spectator("danil", new PhotonPlayer("danil"), 3);
+		BHopSpectator vasya = FeatureTests.Spectator("spectator_local", new PhotonPlayer("vasya"), 4);
 		Engine.Frame(Level.FrameTime);
 		Assert.Equal("player (you)~mila", race.curplayers);
 		Assert.Equal("vasya~anna~dan~danil", race.curspectators);

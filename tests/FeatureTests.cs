@@ -10,8 +10,8 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test for each job of the game, through its start.
-public class JobTests : GameTest
+// One test for each feature of the game, through its start.
+public class FeatureTests : GameTest
 {
 	private class BundleOwner : MonoBehaviour
 	{
