@@ -263,7 +263,7 @@ public class BHopController : Photon.MonoBehaviour
 
 
     private float surfspeed = 0f;
-    private float syrfstartspeed = 0f;
+    private float surfstartspeed = 0f;
     private float surfcoef = 1;
 
     private ExcelParser excelpars;
@@ -1019,7 +1019,7 @@ public class BHopController : Photon.MonoBehaviour
             issurfing = hit.transform.gameObject.CompareTag("SurfPlanka");
             SurfEnable(hit.transform.gameObject.CompareTag("SurfPlanka"));
             surfspeed = 0f;
-            syrfstartspeed = speed;
+            surfstartspeed = speed;
 
 
             if (hit.collider.CompareTag("Deadly"))
@@ -1096,7 +1096,7 @@ public class BHopController : Photon.MonoBehaviour
                 issurfing = hit.transform.gameObject.CompareTag("SurfPlanka");
                 SurfEnable(hit.transform.gameObject.CompareTag("SurfPlanka"));
                 surfspeed = 0f;
-                syrfstartspeed = speed;
+                surfstartspeed = speed;
             }
 
 
@@ -1405,7 +1405,7 @@ public class BHopController : Photon.MonoBehaviour
 
                     // Eases toward the entry speed plus the accumulated surf gain, at a rate of 2
                     // × bonusSpeed per second.
-                    speed = Mathf.Lerp(speed, syrfstartspeed + surfspeed, Time.deltaTime * bonusSpeed * 2);
+                    speed = Mathf.Lerp(speed, surfstartspeed + surfspeed, Time.deltaTime * bonusSpeed * 2);
                 }
 
 

@@ -16,7 +16,7 @@ public class CaseScript : MonoBehaviour
 	public int currentCase;
 	private bool wasPlayed;
 	private bool wasPlayedDrop;
-	private string Index;
+	private string currentItem;
 	public GameObject center_line;
 	public Button openCase_btn;
 	public shopManager shop_manager;
@@ -67,10 +67,10 @@ public class CaseScript : MonoBehaviour
 				}
 				else if (!wasPlayed)
 				{
-					Index = raycastHit2D.collider.gameObject.name;
+					currentItem = raycastHit2D.collider.gameObject.name;
 					wasPlayed = true;
 				}
-				if (Index != raycastHit2D.collider.gameObject.name)
+				if (currentItem != raycastHit2D.collider.gameObject.name)
 				{
 					wasPlayed = false;
 				}
@@ -91,34 +91,34 @@ public class CaseScript : MonoBehaviour
 	{
 		for (int i = 0; i < 200; i++)
 		{
-			int num = Random.Range(0, 1000);
-			int num2 = 0;
-			if (num <= 700)
+			int roll = Random.Range(0, 1000);
+			int rarity = 0;
+			if (roll <= 700)
 			{
-				num2 = 0;
+				rarity = 0;
 				prefabsImages[0].sprite = ws[currentCase].pointsW[Random.Range(0, ws[currentCase].pointsW.Length)];
 			}
-			else if (num > 700 && num <= 850)
+			else if (roll > 700 && roll <= 850)
 			{
-				num2 = 1;
+				rarity = 1;
 				prefabsImages[1].sprite = ws[currentCase].blueW[Random.Range(0, ws[currentCase].blueW.Length)];
 			}
-			else if (num > 850 && num <= 930)
+			else if (roll > 850 && roll <= 930)
 			{
-				num2 = 2;
+				rarity = 2;
 				prefabsImages[2].sprite = ws[currentCase].purpleW[Random.Range(0, ws[currentCase].purpleW.Length)];
 			}
-			else if (num > 930 && num <= 980)
+			else if (roll > 930 && roll <= 980)
 			{
-				num2 = 3;
+				rarity = 3;
 				prefabsImages[3].sprite = ws[currentCase].pinkW[Random.Range(0, ws[currentCase].pinkW.Length)];
 			}
-			else if (num > 980)
+			else if (roll > 980)
 			{
-				num2 = 4;
+				rarity = 4;
 				prefabsImages[4].sprite = ws[currentCase].redW[Random.Range(0, ws[currentCase].redW.Length)];
 			}
-			GameObject item = Instantiate(prefabs[num2], Vector2.zero, Quaternion.identity);
+			GameObject item = Instantiate(prefabs[rarity], Vector2.zero, Quaternion.identity);
 			item.transform.SetParent(sp.transform);
 			item.transform.localScale = Vector2.one;
 			item.name += i;
